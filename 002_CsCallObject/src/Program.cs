@@ -31,7 +31,7 @@ namespace CsCallObject
             pret = Ox.OxStoreCreate(1);
 
             // Create an Ox object by calling the OxCreateObject() method of the Ox interface
-            if (Ox.FOxCreateObject("Test", pret, ((IntPtr)0), 0) != 1)
+            if (Ox.FOxCreateObject("Test", pret, IntPtr.Zero, 0) != 1)
             {
                 Console.WriteLine("C#:Failed to create object\n");
                 return;
@@ -39,14 +39,14 @@ namespace CsCallObject
             Console.WriteLine("C#: Created an object of class Test\n");
 
             // Call a member function of the Ox object
-            if (Ox.FOxCallBackMember(pret, "Print", py, ((IntPtr)0), 0) != 1)
+            if (Ox.FOxCallBackMember(pret, "Print", py, IntPtr.Zero, 0) != 1)
             {
                 Console.WriteLine("C#: Failed to call Test::Print");
                 return;
             }
 
             // Call a member function of the Ox object with a return value
-            Ox.FOxCallBackMember(pret, "ReturnMat", py, ((IntPtr)0), 0);
+            Ox.FOxCallBackMember(pret, "ReturnMat", py, IntPtr.Zero, 0);
             // Only read the dimensions and data when the returned value has type 3; otherwise py
             // is not treated as a matrix.
             if (Ox.OxValHasType(py, 3) != 0)
@@ -85,7 +85,7 @@ namespace CsCallObject
             Ox.FOxSetDataMember(pret, "m_mX", px);
 
             // Call the member function again to see whether m_mX was successfully modified
-            Ox.FOxCallBackMember(pret, "Print", py, ((IntPtr)0), 0);
+            Ox.FOxCallBackMember(pret, "Print", py, IntPtr.Zero, 0);
 
             // Delete allocated memory
             Ox.OxStoreDelete(px, 1);
